@@ -19,7 +19,6 @@ namespace PribeVex.Web.UI.WebControls
 		/// </summary>
 		public override string GetDesignTimeHtml ()
 		{
-			MultipleFileUploader ctrlBase = (MultipleFileUploader)Component;
 			string desTimeHTML = string.Empty;
 
 			try
